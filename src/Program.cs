@@ -332,15 +332,14 @@ namespace LMAgent
                                 // Placeholders are numbered from 1 in the order of the
                                 // space-separated LaunchParams. Consecutive spaces produce empty
                                 // entries, which still use up a number.
-                                foreach (string strLaunchKey in strLaunchParameterKeys)
+                                for (iParameterNumber = strLaunchParameterKeys.Length; iParameterNumber > 0; --iParameterNumber)
                                 {
                                  
-                                    iParameterNumber++;
                                     string strVariableName = string.Format("${0}",iParameterNumber);
                                     // Plain text replacement means "$1" also matches the start of
-                                    // "$10" and later ones. For example, with ten or more
-                                    // parameters, "$10" becomes the first value followed by "0".
-                                    strProcessCmdLine = strProcessCmdLine.Replace(strVariableName, EscapeLaunchArgument(strLaunchKey));
+                                    // "$10" and later ones, so the highest numbers are replaced
+                                    // first and "$10" gets the tenth value.
+                                    strProcessCmdLine = strProcessCmdLine.Replace(strVariableName, EscapeLaunchArgument(strLaunchParameterKeys[iParameterNumber - 1]));
                                 }
 
                                 string strPublicTimeInfo;
@@ -553,6 +552,32 @@ namespace LMAgent
         private static bool GetCheckVersionStatus(string strRequiredSoftVersion,
                                  string strCurrentSoftVersion)
         {
+            // Up to date when the installed version is at least the required one, compared part
+            // by part as numbers between the dots; a missing part counts as 0. No installed
+            // version is not up to date.
+            if (string.IsNullOrEmpty(strCurrentSoftVersion))
+            {
+                return false;
+            }
+            string[] strRequiredParts = strRequiredSoftVersion.Split('.');
+            string[] strCurrentParts = strCurrentSoftVersion.Split('.');
+            for (int i = 0; i < Math.Max(strRequiredParts.Length, strCurrentParts.Length); ++i)
+            {
+                int iRequiredPart = 0;
+                int iCurrentPart = 0;
+                if (i < strRequiredParts.Length)
+                {
+                    int.TryParse(strRequiredParts[i], out iRequiredPart);
+                }
+                if (i < strCurrentParts.Length)
+                {
+                    int.TryParse(strCurrentParts[i], out iCurrentPart);
+                }
+                if (iCurrentPart != iRequiredPart)
+                {
+                    return iCurrentPart > iRequiredPart;
+                }
+            }
             return true;
         }
 
