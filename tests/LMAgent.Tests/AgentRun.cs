@@ -7,8 +7,8 @@ using Xunit;
 namespace LMAgent.Tests
 {
     /// <summary>
-    /// Runs the built LMAgent.exe as a user does, under mono, on a launch file encrypted as the
-    /// server does, with its own home folder and the test run's file registry.
+    /// Runs the built LMAgent.exe as a user does, under mono, on the given launch file text, with
+    /// its own home folder and the test run's file registry.
     /// </summary>
     static class AgentRun
     {
@@ -16,7 +16,7 @@ namespace LMAgent.Tests
 
         static AgentRun()
         {
-            // Set before this process first opens the registry, so Register writes where the agent reads.
+            // Set before this process first opens the registry, so RegisterStandInApplication writes where the agent reads.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", strRegistryPath);
         }
 
