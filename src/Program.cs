@@ -547,6 +547,10 @@ namespace LMAgent
                 MessageBox.Show(strMessage, cstrLearnMateAgent, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
+            finally
+            {
+                proc.Dispose();
+            }
         }
 
         private static bool GetCheckVersionStatus(string strRequiredSoftVersion,
