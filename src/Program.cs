@@ -148,7 +148,7 @@ namespace LMAgent
                 Crypto objCrypto = new Crypto();
                 // The agent time is taken before the file is read and decrypted, so that
                 // processing time counts toward the measured gap.
-                unixTimeOnAgent = (double)objCrypto.DateTimeToUNIXTime(dtDateOnAgent);
+                unixTimeOnAgent = objCrypto.DateTimeToUNIXTime(dtDateOnAgent);
 
                 //Read all text from file strInputFileName:
                 string strEncryptedData = File.ReadAllText(strEncryptedPathName);
@@ -324,8 +324,6 @@ namespace LMAgent
                                 // An empty LaunchParams still yields one empty entry, so "$1" is
                                 // replaced with an empty string.
                                 string[] strLaunchParameterKeys = strLaunchParams.Split(' ');
-                           
-                                iParameterNumber = 0;
 
                                 string strProcessCmdLine = strRegisterCmdLine;
 
