@@ -109,9 +109,8 @@ namespace LMAgent
             const string cstrTheRequiredApplication = "The required application - ";
             const string cstrIsNotInstalled = " - isn't installed on your computer.\nThe appropriate software package should be downloaded and installed.";
 
-            DialogResult ret;
             const string cstrNoAdminRight = "\nMake sure you have administrator rights to install software on your computer. Otherwise, please ask your Windows System Administrator to download and install the required software.";
-            ret = MessageBox.Show(cstrTheRequiredApplication + strApplicName + cstrIsNotInstalled + cstrNoAdminRight, cstrLearnMateAgent, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(cstrTheRequiredApplication + strApplicName + cstrIsNotInstalled + cstrNoAdminRight, cstrLearnMateAgent, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         public static bool NonAdministratorWarning()
@@ -126,7 +125,6 @@ namespace LMAgent
         [STAThread]
         static void Main()
         {
-            string strInputCommand;
             string strLaunchParams= "";
             string strPublicInfo="";
 		    string strDirectoryPath = "";
@@ -180,7 +178,6 @@ namespace LMAgent
                 strTmpFilePath = strTrlPath + "\\Tmp.tmp";
                 File.WriteAllText(strTmpFilePath, strDecryptedData);
 
-                int iLMAFileVerLen;
                 string strLMAFileVersion;
 
                 //Start analising decrypted data:
@@ -192,7 +189,7 @@ namespace LMAgent
                     return;
                 }
 
-                iLMAFileVerLen = IniFileService.GetINIFileString(cstrLMAFileVersion, "", out strLMAFileVersion);
+                IniFileService.GetINIFileString(cstrLMAFileVersion, "", out strLMAFileVersion);
                 iNumberApplications = 0;
 
                 int i;
@@ -447,10 +444,9 @@ namespace LMAgent
                                     strCurrentSoftVersion = "";
                                 }
                             
-                                int iServerVersionLength;
                                 string strServerVersion;
 
-                                iServerVersionLength = IniFileService.GetINIFileString(cstrServerVersion, "", out strServerVersion);
+                                IniFileService.GetINIFileString(cstrServerVersion, "", out strServerVersion);
                                 strReqSoftVersion = strServerVersion;
 
                                 bCheckVersionStatus = GetCheckVersionStatus(strReqSoftVersion, strCurrentSoftVersion);
@@ -652,10 +648,9 @@ namespace LMAgent
                 sw.WriteLine(strErrMessage);
                 sw.Flush();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string CatchMessage;
-                CatchMessage = ex.Message;               
+                // A log that cannot be written is ignored.
             } 
         }
 
